@@ -1,0 +1,53 @@
+using System;
+using System.Xml.Linq;
+
+using Galrarel5Video;
+
+using Galrarel5Video.Actions;
+using Galrarel5Plugin.Actions;
+
+using Log = Galrarel5Video.Log;
+
+namespace Galrarel5Plugin.UI.Views
+{
+    /// <summary>
+    /// Interaction logic for DisplayVideoClipConfig.xaml
+    /// </summary>
+    public partial class DisplayVideoClipConfig
+    {
+        /// <summary>
+        /// The saved time always comes from the GMT picker. The local picker only feeds it through
+        /// the change handler.
+        /// </summary>
+        public XDocument ToXml
+        {
+            get
+            {
+                var actionSpec = new DisplayVideoClipAction(_dateTimePickerGMT.Value);
+                return actionSpec.ToXml();
+            }
+        }
+
+        public DisplayVideoClipConfig(DisplayVideoClipAction actionSpec)
+        {
+            InitializeComponent();
+
+            // With a null actionSpec, the local picker keeps its default value.
+            if (actionSpec != null)
+            {
+                _dateTimePickerLocal.Value = actionSpec.RetrievalTime.ToLocalTime();
+
+            }
+            // The handler is attached after the local value is set, so that assignment does not
+            // fire it. The next line therefore syncs the GMT picker once by hand.
+            _dateTimePickerLocal.ValueChanged += DateTimePickerLocalValueChanged;
+            _dateTimePickerGMT.Value = _dateTimePickerLocal.Value.ToUniversalTime();
+        }
+
+        private void DateTimePickerLocalValueChanged(object sender, EventArgs e)
+        {
+            _dateTimePickerGMT.Value = _dateTimePickerLocal.Value.ToUniversalTime();
+        }
+
+    }
+}
