@@ -2,7 +2,6 @@ using System;
 
 using Galrarel5Plugin.Enums;
 using Galrarel5Plugin.Models;
-using Galrarel5Plugin.Utilities;
 
 using TorreVio;
 
@@ -93,7 +92,7 @@ namespace Galrarel5Plugin
                 }
                 else
                 {
-                    var err = _cameraModel.AvPtz.DoPtzPresetAction(PtzPresetAction._Recall, (byte) presetId);
+                    var err = _cameraModel.AvPtz.DoPtzPresetAction(PtzPresetAction.PresetGoto, (byte) presetId);
                     if (err == AvgError._NoError)
                     {
                         result = true;
@@ -118,19 +117,19 @@ namespace Galrarel5Plugin
             switch (direction)
             {
                 case PtzHoverRegion.PanLeft:
-                    if ( _cameraModel.AvPtz.MovePanTilt(PanTiltDirection._Left,0.5f) == AvgError._NoError)
+                    if ( _cameraModel.AvPtz.MovePanTilt(PanTiltDirection.Left,0.5f) == AvgError._NoError)
                         result = true;
                     break;
                 case PtzHoverRegion.PanRight:
-                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._Right, 0.5f) == AvgError._NoError)
+                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.Right, 0.5f) == AvgError._NoError)
                         result = true;
                     break;
                 case PtzHoverRegion.TiltUp:
-                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._Up, 0.5f) == AvgError._NoError)
+                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.Up, 0.5f) == AvgError._NoError)
                         result = true;
                     break;
                 case PtzHoverRegion.TiltDown:
-                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._Down, 0.5f) == AvgError._NoError)
+                    if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.Down, 0.5f) == AvgError._NoError)
                         result = true;
                     break;
                 default:
@@ -141,19 +140,19 @@ namespace Galrarel5Plugin
                 switch (direction)
                 {
                     case PtzHoverRegion.PanLeftTiltUp:
-                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._UpLeft, 0.5f) == AvgError._NoError)
+                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.UpLeft, 0.5f) == AvgError._NoError)
                             result = true;
                         break;
                     case PtzHoverRegion.PanRightTiltUp:
-                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._UpRight, 0.5f) == AvgError._NoError)
+                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.UpRight, 0.5f) == AvgError._NoError)
                             result = true;
                         break;
                     case PtzHoverRegion.PanLeftTiltDown:
-                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._DownLeft, 0.5f) == AvgError._NoError)
+                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.DownLeft, 0.5f) == AvgError._NoError)
                             result = true;
                         break;
                     case PtzHoverRegion.PanRightTiltDown:
-                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection._DownRight, 0.5f) == AvgError._NoError)
+                        if (_cameraModel.AvPtz.MovePanTilt(PanTiltDirection.DownRight, 0.5f) == AvgError._NoError)
                             result = true;
                         break;
                     default:

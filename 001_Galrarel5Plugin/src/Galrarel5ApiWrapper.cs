@@ -157,7 +157,7 @@ namespace Galrarel5Plugin
                         System.Threading.Thread.Sleep(500);
                     }
                 }
-                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode._Synchronized);
+                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Recorded);
                 if (pViewer != null)
                 {
                     // Limits playback to the range from beginTime to endTime and starts at
@@ -168,7 +168,7 @@ namespace Galrarel5Plugin
                     StreamWindow = sw;
                     if (StreamWindow != null)
                     {
-                        StreamWindow.Overlays = Overlay._DateTimeText;
+                        StreamWindow.Overlays = Overlay.ImageTime;
                         StreamWindow.Enable = true;
                     }
 
@@ -219,7 +219,7 @@ namespace Galrarel5Plugin
                 }
                 // Unlike replay, live view also refreshes AvPtz here, which the PTZ controls on
                 // the same CameraModel depend on.
-                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode._Live);
+                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Live);
                 if (pViewer != null)
                 {
                     IStreamWindow sw = null;
@@ -312,7 +312,7 @@ namespace Galrarel5Plugin
             }
             else if (server.NVR.Authenticated == false)
             {
-                if (server.NVR.Login(server.UserName, server.Password) != LoginResult._LoginResultOk)
+                if (server.NVR.Login(server.UserName, server.Password) != LoginResult.Successful)
                 {
                     return ResultCode.ResultCode_Failure;
                 }
@@ -326,7 +326,7 @@ namespace Galrarel5Plugin
                 {
                     // Close connection then reopen to get the cameras
                     server.NVR.Logout();
-                    if (server.NVR.Login(server.UserName, server.Password) != LoginResult._LoginResultOk)
+                    if (server.NVR.Login(server.UserName, server.Password) != LoginResult.Successful)
                     {
                         return ResultCode.ResultCode_Failure;
                     }
@@ -395,12 +395,12 @@ namespace Galrarel5Plugin
                 for (var i = 0 ; i < cameraList.Length; i++)
                 {
                     CameraDetails cam = (CameraDetails)cameraList.GetValue(i);
-                    // Skips empty padding slots and devices without a camera entity. A slot for an
-                    // invalid device is null, and reading it throws.
+                    // Skips empty padding slots, invalid devices and devices without a camera
+                    // entity.
                     if (string.IsNullOrWhiteSpace(cam.DeviceID))
                         continue;
                     var cameraModel = new CameraModel(cam.DeviceID, cam.LogicalID, cam.Name, cam.Desc, server, cam.GlobalNumber,
-                                                      cam.IsActive, cam.IsPTEnabled, cam.IsZEnabled, cam.IsSIMEnabled, cam.PtzID);
+                                                      cam.IsActive, cam.IsPTEnabled, cam.IsZEnabled, cam.IsSIMEnabled, cam.PtzID, -1, null, null);
 
                     childCameras.Add(new XElement("node",
                             new XElement("name", cam.Name),
@@ -421,8 +421,8 @@ namespace Galrarel5Plugin
 
         /// <summary>
         /// Waits up to 3 seconds for the NVR to be ready. The array has one slot per device and at
-        /// least 100 slots, so unused slots stay null, and invalid devices also leave their slot
-        /// null.
+        /// least 100 slots, so unused slots stay empty, and invalid devices also leave their slot
+        /// empty.
         /// </summary>
         private static ResultCode GetCameraList(ServerModel server, out Array cameraList)
         {
@@ -470,9 +470,9 @@ namespace Galrarel5Plugin
                             if (ptz != null)
                             {
                                 PtzCapapabilities caps = ptz.Capabilities;
-                                cam.IsPTEnabled = ((caps & PtzCapapabilities._Pan) == 0) ? false : true;
-                                cam.IsZEnabled = ((caps & PtzCapapabilities._Zoom) == 0) ? false : true;
-                                cam.IsSIMEnabled = ((caps & PtzCapapabilities._Sim) == 0) ? false : true;
+                                cam.IsPTEnabled = ((caps & PtzCapapabilities.HasPanTilt) == 0) ? false : true;
+                                cam.IsZEnabled = ((caps & PtzCapapabilities.HasZoomControl) == 0) ? false : true;
+                                cam.IsSIMEnabled = ((caps & PtzCapapabilities.HasSimPanTilt) == 0) ? false : true;
                             }
                         }
                     }

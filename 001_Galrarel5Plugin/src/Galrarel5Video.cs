@@ -11,7 +11,6 @@ using System.Windows.Markup;
 using Galrarel5Plugin.Actions;
 using Galrarel5Plugin.Enums;
 using Galrarel5Plugin.Models;
-using Galrarel5Plugin.PluginVariables;
 using Galrarel5Plugin.UI;
 using Galrarel5Plugin.UI.ViewModels;
 using Galrarel5Plugin.UI.Views;

@@ -9,12 +9,8 @@ using Galrarel5Plugin.Models;
 using Galrarel5Plugin.UI.ViewModels.VideoStrategies;
 using Galrarel5;
 using Galrarel5Plugin.UI.Commands;
-using Galrarel5Plugin.Common;
 using NLog;
-using Galrarel5Video;
-using Galrarel5Video.UI.Commands;
-
-using Log = Galrarel5Video.Log;
+using static Galrarel5Plugin.Galrarel5Video;
 using System.ComponentModel;
 
 namespace Galrarel5Plugin.UI.ViewModels
@@ -385,7 +381,7 @@ namespace Galrarel5Plugin.UI.ViewModels
             //It's not NVR patten, Check the server connection at first.
             if (_cameraModel.Server.NVR == null)
             {
-                if (_pAPIWrapper.TestLogin(_cameraModel.Server, false) == LoginStatus.Successful)
+                if (_pAPIWrapper.TestLogin(_cameraModel.Server, false) == ResultCode.ResultCode_Success)
                 {
                     _videoStrategy.Play();
                 }

@@ -1,12 +1,7 @@
 using System;
 using System.Xml.Linq;
 
-using Galrarel5Video;
-
-using Galrarel5Video.Actions;
 using Galrarel5Plugin.Actions;
-
-using Log = Galrarel5Video.Log;
 
 namespace Galrarel5Plugin.UI.Views
 {

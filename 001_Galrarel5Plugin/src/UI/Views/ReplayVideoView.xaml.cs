@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Galrarel5Plugin.UI.ViewModels;
-using Galrarel5Video;
+using static Galrarel5Plugin.Galrarel5Video;
 
 namespace Galrarel5Plugin.UI.Views
 {

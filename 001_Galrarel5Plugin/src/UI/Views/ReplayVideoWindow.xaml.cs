@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using Galrarel5Plugin.UI.ViewModels;
-using Galrarel5Video;
+using static Galrarel5Plugin.Galrarel5Video;
 
 namespace Galrarel5Plugin.UI.Views
 {

@@ -6,7 +6,7 @@ using System.Text;
 using Galrarel5Plugin.Enums;
 using Galrarel5Plugin.UI.ViewModels;
 using Galrarel5Plugin.UI.WinFormControls;
-using Galrarel5Video;
+using static Galrarel5Plugin.Galrarel5Video;
 using Action = System.Action;
 using Button = System.Windows.Controls.Button;
 using MessageBox = System.Windows.MessageBox;
@@ -238,7 +238,7 @@ namespace Galrarel5Plugin.UI.Views
         {
             // Only live and configuration modes get the replay/preset menu, which is built from
             // the camera's PT and Z flags.
-            if (_viewModel.DisplayMode == DisplayMode.LiveVide || 
+            if (_viewModel.DisplayMode == DisplayMode.LiveVideo || 
                 _viewModel.DisplayMode == DisplayMode.Configuration)
             {
                 // Create a new contextual menu.

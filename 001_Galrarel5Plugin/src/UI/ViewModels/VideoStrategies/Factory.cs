@@ -23,7 +23,7 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
             {
                 case DisplayMode.LiveVideo:
                 case DisplayMode.Configuration:
-                    vStrategy = new Galrarel5Video.UI.ViewModels.VideoStrategies.LiveVideoStrategy(model, viewModel);
+                    vStrategy = new LiveVideoStrategy(model, viewModel);
                     break;
                 case DisplayMode.ReplayRecordedVideo:
                 case DisplayMode.RecordedVideoClip:

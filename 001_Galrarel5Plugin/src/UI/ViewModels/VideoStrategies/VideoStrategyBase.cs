@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Galrarel5Plugin.Models;
 using Galrarel5;
 using Galrarel5Plugin.UI.ViewModels.VideoStrategies;
-using Galrarel5Video;
+using static Galrarel5Plugin.Galrarel5Video;
 
 
 namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies

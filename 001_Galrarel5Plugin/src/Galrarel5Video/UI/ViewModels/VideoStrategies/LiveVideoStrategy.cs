@@ -1,4 +1,4 @@
-namespace Galrarel5Video.UI.ViewModels.VideoStrategies
+namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
 {
     using System;
     using System.Diagnostics;
