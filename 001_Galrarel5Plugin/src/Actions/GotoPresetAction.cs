@@ -41,8 +41,7 @@ namespace Galrarel5Plugin.Actions
         }
 
         /// <summary>
-        /// Returns null when presetid is missing, negative or not an integer. A failed TryParse
-        /// gives 0, and 0 fails the check below, so a non-integer value also returns null.
+        /// Returns null when presetid is missing, negative or not an integer.
         /// </summary>
         public static new GotoPresetAction CreateFromXML(XDocument actionConfig)
         {
@@ -57,8 +56,7 @@ namespace Galrarel5Plugin.Actions
                     {
                         string presetidstring = presetid.Value;
                         int presetidint = -1;
-                        int.TryParse(presetidstring, out presetidint);
-                        if (presetidint > -1)
+                        if (int.TryParse(presetidstring, out presetidint) && presetidint > -1)
                         {
                             action = new GotoPresetAction(presetidint);
                         }
