@@ -4,20 +4,14 @@ namespace Galrarel5Plugin.UI.ViewModels
     using System.Windows.Input;
     using Galrarel5Plugin.Models;
     using PluginSupport.Commands;
-    using PluginSupport.ViewModels;
 
     /// <summary>
     /// Recorded video of a camera with the replay buttons: reverse fast, reverse, pause, play and
     /// forward fast.
     /// </summary>
-    public class ReplayVideoViewModel : NotifyPropertyChangedBase, IDisposable
+    public class ReplayVideoViewModel : IDisposable
     {
         private const float MaximumSpeed = 8;
-
-        /// <summary>
-        /// The video control view model, which this class owns and releases in Dispose.
-        /// </summary>
-        private VideoControlViewModel _videoControlViewModel;
 
         /// <summary>
         /// The speed the last button set; each further press of a fast button doubles it, up to 8.
@@ -26,43 +20,35 @@ namespace Galrarel5Plugin.UI.ViewModels
 
         public ReplayVideoViewModel(CameraModel cameraModel)
         {
-            _videoControlViewModel = new VideoControlViewModel(cameraModel);
+            VideoControlViewModel = new VideoControlViewModel(cameraModel);
 
             Reverse2XCommand = new RelayCommand<object>(parameter =>
             {
                 _speed = _speed <= -2 ? Math.Max(_speed * 2, -MaximumSpeed) : -2;
-                _videoControlViewModel.Reverse2X(_speed);
+                VideoControlViewModel.Reverse2X(_speed);
             });
             Reverse1XCommand = new RelayCommand<object>(parameter =>
             {
                 _speed = -1;
-                _videoControlViewModel.Reverse1X();
+                VideoControlViewModel.Reverse1X();
             });
-            PauseCommand = new RelayCommand<object>(parameter => _videoControlViewModel.Pause());
+            PauseCommand = new RelayCommand<object>(parameter => VideoControlViewModel.Pause());
             Forward1XCommand = new RelayCommand<object>(parameter =>
             {
                 _speed = 1;
-                _videoControlViewModel.Forward1X();
+                VideoControlViewModel.Forward1X();
             });
             Forward2XCommand = new RelayCommand<object>(parameter =>
             {
                 _speed = _speed >= 2 ? Math.Min(_speed * 2, MaximumSpeed) : 2;
-                _videoControlViewModel.Forward2X(_speed);
+                VideoControlViewModel.Forward2X(_speed);
             });
         }
 
-        public VideoControlViewModel VideoControlViewModel
-        {
-            get { return _videoControlViewModel; }
-            set
-            {
-                if (_videoControlViewModel != value)
-                {
-                    _videoControlViewModel = value;
-                    OnPropertyChanged("VideoControlViewModel");
-                }
-            }
-        }
+        /// <summary>
+        /// The video control view model, which this class owns and releases in Dispose.
+        /// </summary>
+        public VideoControlViewModel VideoControlViewModel { get; private set; }
 
         public ICommand Reverse2XCommand { get; private set; }
         public ICommand Reverse1XCommand { get; private set; }
@@ -72,7 +58,7 @@ namespace Galrarel5Plugin.UI.ViewModels
 
         public void Dispose()
         {
-            _videoControlViewModel.Dispose();
+            VideoControlViewModel.Dispose();
         }
     }
 }
