@@ -16,11 +16,8 @@ namespace Galrarel5Plugin.Licensing
             CancelButton = close;
         }
 
-        public string LicensePath { get; private set; }
-
         public void Initialize(string path, string password)
         {
-            LicensePath = path;
         }
     }
 }

@@ -6,8 +6,6 @@ namespace Galrarel5Plugin.Licensing
 {
     public class VideoLicenseFile : IDisposable
     {
-        public string Path { get; private set; }
-
         public bool IsInTrialMode
         {
             get { return true; }
@@ -25,7 +23,6 @@ namespace Galrarel5Plugin.Licensing
 
         public void Initialize(string path, string password)
         {
-            Path = path;
         }
 
         public void Dispose()

@@ -5,12 +5,8 @@ namespace TorreVio
 	{
 		public SdkInitParams(int major, int minor)
 		{
-			Major = major;
-			Minor = minor;
 		}
 
-		public int Major { get; private set; }
-		public int Minor { get; private set; }
 		public bool AutoDiscoverNvrs { get; set; }
 		public bool ServiceMode { get; set; }
 	}

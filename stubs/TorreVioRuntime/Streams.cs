@@ -24,7 +24,6 @@ namespace TorreVio
 
 		public PlaybackMode Mode { get; private set; }
 		public bool IsPaused { get; private set; }
-		public bool IsDisposed { get; private set; }
 
 		public double Speed
 		{
@@ -80,7 +79,6 @@ namespace TorreVio
 
 		public void Dispose()
 		{
-			IsDisposed = true;
 		}
 
 		private void Hold()
@@ -110,11 +108,9 @@ namespace TorreVio
 		public IStreamGroup StreamGroup { get; private set; }
 		public bool Enable { get; set; }
 		public Overlay Overlays { get; set; }
-		public bool IsDisposed { get; private set; }
 
 		public void Dispose()
 		{
-			IsDisposed = true;
 			Enable = false;
 		}
 
