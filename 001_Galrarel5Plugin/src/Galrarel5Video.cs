@@ -162,9 +162,12 @@ namespace Galrarel5Plugin
 
             if (xmlDeviceConfiguration != null)
             {
-                // A null configuration is accepted as valid; only a supplied document is checked
-                // against the server model.
-                status = ServerModel.Validate(xmlDeviceConfiguration.Root, out errorMessage);
+                // A null configuration is accepted as valid; a camera document is checked against
+                // the camera model and any other against the server model.
+                CameraModel camera;
+                status = deviceNamespaceId == Galrarel5VideoCameraNamespaceId
+                    ? CameraModel.TryParse(xmlDeviceConfiguration, out camera)
+                    : ServerModel.Validate(xmlDeviceConfiguration.Root, out errorMessage);
             }
 
             return status;
