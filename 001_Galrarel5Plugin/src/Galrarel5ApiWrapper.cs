@@ -343,7 +343,7 @@ namespace Galrarel5Plugin
             {
                 return hostIP;
             }
-            else if (server.IPfromHost != null && isNew == false)
+            else if (!string.IsNullOrEmpty(server.IPfromHost) && isNew == false)
             {
                 IPAddress.TryParse(server.IPfromHost, out hostIP);
             }

@@ -30,6 +30,17 @@ namespace Galrarel5Plugin.Tests
             Assert.Equal(new[] { "false", "true", "false" }, new[] { "isPt", "isZ", "isSim" }.Select(f => yard.Element(f).Value));
         }
 
+        [Fact]
+        public void AServerSavedWithoutAResolvedAddressResolvesItsHostName()
+        {
+            var server = TestSite.Server();
+            server.HostOrIP = "localhost";
+            server.IPfromHost = string.Empty;  // what a saved <iphost /> reads back as
+
+            Assert.Equal(ResultCode.ResultCode_Success, new Galrarel5ApiWrapper().TestLogin(server, false));
+            Assert.NotEmpty(server.IPfromHost);
+        }
+
         [Theory]
         [InlineData("wrong", "38880")]  // the server refuses the password
         [InlineData(TestSite.Password, "38881")]  // no server at that address

@@ -8,7 +8,8 @@ namespace Galrarel5Plugin.Tests
     /// <summary>
     /// Writes the site the SDK stand-in serves, once for all tests: one server on this machine with
     /// a PTZ camera that can move diagonally, a camera whose PTZ can only zoom, and an invalid
-    /// device.
+    /// device. A second server with the same user sits on ::1, so "localhost" reaches a server
+    /// whichever of the two addresses it resolves to first.
     /// </summary>
     public static class TestSite
     {
@@ -35,6 +36,9 @@ namespace Galrarel5Plugin.Tests
     <device name=""Broken"" valid=""false"">
       <camera id=""cam-broken"" />
     </device>
+  </server>
+  <server address=""::1"" port=""38880"" name=""Main over IPv6"">
+    <user name=""operator"" password=""secret"" />
   </server>
 </site>";
 

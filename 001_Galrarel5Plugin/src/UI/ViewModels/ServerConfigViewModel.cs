@@ -41,6 +41,8 @@ namespace Galrarel5Plugin.UI.ViewModels
                 if (_serverModel.HostOrIP != value)
                 {
                     _serverModel.HostOrIP = value;
+                    // The address resolved from the old host no longer applies.
+                    _serverModel.IPfromHost = null;
                     Changed("HostOrIP");
                 }
             }
