@@ -29,7 +29,7 @@ namespace Galrarel5Plugin.UI.WinFormControls
         private readonly int HOVER_MARGIN = 50;
         /// <summary>
         /// Enabled while Ctrl or Alt is held (set by IsZoomKeyPressed); in that state clicks pan or
-        /// tilt, and wheel and I/O zoom do nothing.
+        /// tilt, I and O zoom, and the wheel does nothing.
         /// </summary>
         private ZoomMode _controlZoomMode = ZoomMode.Disabled;
 
@@ -212,7 +212,8 @@ namespace Galrarel5Plugin.UI.WinFormControls
         }
         void VideoPictureBoxMouseWheel(object sender, MouseEventArgs e)
         {
-            DoZooming(e.Delta);
+            if (_controlZoomMode == ZoomMode.Disabled)
+                DoZooming(e.Delta);
         }
         void VideoPictureBoxMouseUp(object sender, MouseEventArgs e)
         {
@@ -302,12 +303,11 @@ namespace Galrarel5Plugin.UI.WinFormControls
                     {
                         Cursor = _cursors[PtzHoverRegion.None];
                     }
-                    return;
                 }
             }
             if (IsZEnabled.HasValue)
             {
-                if (((bool)IsZEnabled) && (_controlZoomMode == ZoomMode.Disabled))
+                if ((bool)IsZEnabled)
                 {
                     if (IsZoomKeyPressed())
                     {
@@ -483,8 +483,7 @@ namespace Galrarel5Plugin.UI.WinFormControls
             }
         }
         /// <summary>
-        /// Zoom is sent only when zoom is enabled and no modifier mode is active; the sign of delta
-        /// gives the direction.
+        /// Zoom is sent only when zoom is enabled; the sign of delta gives the direction.
         /// </summary>
         private void DoZooming(int delta)
         {
@@ -492,13 +491,10 @@ namespace Galrarel5Plugin.UI.WinFormControls
             {
                 if ((bool)IsZEnabled)
                 {
-                    if (_controlZoomMode == ZoomMode.Disabled)
+                    if (_commands != null)
                     {
-                        if (_commands != null)
-                        {
-                            if (_commands.ZoomCommand.CanExecute(delta))
-                                _commands.ZoomCommand.Execute(delta);
-                        }
+                        if (_commands.ZoomCommand.CanExecute(delta))
+                            _commands.ZoomCommand.Execute(delta);
                     }
                 }
             }
