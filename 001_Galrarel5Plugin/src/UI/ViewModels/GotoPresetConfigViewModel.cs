@@ -107,9 +107,10 @@ namespace Galrarel5Plugin.UI.ViewModels
             }
             if (action != null)
             {
-                // A saved action overrides the preset id that came from the first preset. The
-                // selected item itself is left unchanged.
+                // A saved action overrides the preset id that came from the first preset, and
+                // selects its preset when the camera still has it.
                 PresetId = action.PresetId;
+                SelectedPreset = _presets?.Find(p => p.Id == action.PresetId) ?? SelectedPreset;
 
               
             }
