@@ -11,14 +11,14 @@ namespace Galrarel5Plugin.UI.Views
     public partial class DisplayVideoClipConfig
     {
         /// <summary>
-        /// The saved time always comes from the GMT picker. The local picker only feeds it through
-        /// the change handler.
+        /// The saved time always comes from the GMT picker, as UTC. The local picker only feeds it
+        /// through the change handler.
         /// </summary>
         public XDocument ToXml
         {
             get
             {
-                var actionSpec = new DisplayVideoClipAction(_dateTimePickerGMT.Value);
+                var actionSpec = new DisplayVideoClipAction(DateTime.SpecifyKind(_dateTimePickerGMT.Value, DateTimeKind.Utc));
                 return actionSpec.ToXml();
             }
         }
