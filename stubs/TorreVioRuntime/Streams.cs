@@ -146,6 +146,15 @@ namespace TorreVio
 			BackColor = Color.Black;
 			ForeColor = Color.White;
 			_timer.Tick += (sender, e) => Invalidate();
+		}
+
+		/// <summary>
+		/// A WinForms timer ticks only on the thread that starts it, so it starts once the panel's
+		/// handle exists, on the thread that owns the panel, not on the video's background thread.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
 			_timer.Start();
 		}
 
