@@ -229,11 +229,15 @@ namespace Galrarel5Plugin.UI.ViewModels
         void IsPtzCameraBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
 
-            // IsPtCamera, IsZCamera and their negations are not raised here. Bindings to those
-            // properties are not told to re-read.
+            // Every capability getter reads the flags resolved by the worker, so each binding to
+            // them is told to re-read.
             OnPropertyChanged("IsConnectionProgress");
             OnPropertyChanged("IsPtzCamera");
-            OnPropertyChanged("IsNotPtzCamera");
+            OnPropertyChanged("IsNotPtorZCamera");
+            OnPropertyChanged("IsPtCamera");
+            OnPropertyChanged("IsNotPtCamera");
+            OnPropertyChanged("IsZCamera");
+            OnPropertyChanged("IsNotZCamera");
         }
 
         private bool ResolveIsPtCamera()
