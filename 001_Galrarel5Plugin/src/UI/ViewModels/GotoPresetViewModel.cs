@@ -42,9 +42,12 @@ namespace Galrarel5Plugin.UI.ViewModels
                 if (_selectedPreset != value)
                 {
                     _selectedPreset = value;
-                    // Dereferences the new value, so setting SelectedPreset to null throws.
-                    _presetId = _selectedPreset.Id;
-                    _index = _selectedPreset.Index;
+                    // A cleared selection keeps the preset id and index it had.
+                    if (_selectedPreset != null)
+                    {
+                        _presetId = _selectedPreset.Id;
+                        _index = _selectedPreset.Index;
+                    }
 
                     OnPropertyChanged("SelectedPreset");
                 }
