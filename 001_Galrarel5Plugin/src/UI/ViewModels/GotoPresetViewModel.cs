@@ -111,8 +111,7 @@ namespace Galrarel5Plugin.UI.ViewModels
                     _gotoPresetCommand = new RelayCommand<Decimal>(
                         delegate(Decimal presetId)
                         {
-                            // The command's argument is only cast here. The worker moves to the
-                            // PresetId property instead.
+                            // The worker moves to the preset that the command is given.
                             GotoPreset((uint)presetId);
                         });
                 }
@@ -132,9 +131,9 @@ namespace Galrarel5Plugin.UI.ViewModels
         #region Private Methods
         void SelectPresetWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Runs off the UI thread. It reads PresetId at run time, not the argument passed to
-            // the worker.
-            _cameraPtz.GotoPreset(Convert.ToInt32(PresetId));
+            // Runs off the UI thread, so it moves to the argument passed to the worker and reads no
+            // property.
+            _cameraPtz.GotoPreset(Convert.ToInt32(e.Argument));
         }
         #endregion
 
