@@ -123,9 +123,10 @@ namespace Galrarel5Plugin.UI.ViewModels
         #region Methods
         public void GotoPreset(uint presetId)
         {
-            // RunWorkerAsync throws InvalidOperationException if the previous move is still
-            // running.
-            _selectPresetWorker.RunWorkerAsync(presetId);
+            // RunWorkerAsync throws InvalidOperationException while the previous move is still
+            // running, so a move asked for meanwhile is not started.
+            if (!_selectPresetWorker.IsBusy)
+                _selectPresetWorker.RunWorkerAsync(presetId);
         }
         #endregion
         #region Private Methods
