@@ -99,6 +99,7 @@ namespace Galrarel5Plugin.UI.ViewModels
             }
             _selectPresetWorker = new BackgroundWorker();
             _selectPresetWorker.DoWork += new DoWorkEventHandler(SelectPresetWorker_DoWork);
+            _selectPresetWorker.RunWorkerCompleted += SelectPresetWorker_RunWorkerCompleted;
 
         }
 
@@ -135,6 +136,13 @@ namespace Galrarel5Plugin.UI.ViewModels
             // Runs off the UI thread, so it moves to the argument passed to the worker and reads no
             // property.
             _cameraPtz.GotoPreset(Convert.ToInt32(e.Argument));
+        }
+
+        void SelectPresetWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // A move that threw is logged, not lost with the worker.
+            if (e.Error != null)
+                Galrarel5Video.WriteToLog(e.Error);
         }
         #endregion
 
