@@ -44,11 +44,11 @@ namespace Galrarel5Plugin.UI.Views
         /// </summary>
         public void Dispose()
         {
-            // Dispose assumes the view was built with a ReplayVideoViewModel; after the
-            // parameterless constructor the DataContext is not one and the cast yields null.
+            // After the parameterless constructor the DataContext may be no ReplayVideoViewModel;
+            // then there is nothing to dispose.
             Log.Info("ReplayVideoView.Dispose - dispose execution.");
 
-            (this.DataContext as ReplayVideoViewModel).Dispose();
+            (this.DataContext as ReplayVideoViewModel)?.Dispose();
         }
         #endregion
     }
