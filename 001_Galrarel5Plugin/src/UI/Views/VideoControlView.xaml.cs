@@ -293,8 +293,8 @@ namespace Galrarel5Plugin.UI.Views
         public void Dispose()
         {
             // The IsDisposed check allows Dispose to be called more than once without disposing
-            // the view model twice.
-            if (!_viewModel.IsDisposed)
+            // the view model twice; a view that never had a view model has none to dispose.
+            if (_viewModel != null && !_viewModel.IsDisposed)
                 _viewModel.Dispose();
         }
         #endregion
