@@ -147,7 +147,7 @@ namespace Galrarel5Plugin.UI.Views
             {
                 if (height > StateBoder.BorderThickness.Top * 2)
                 {
-                    wfh.Width = width - StateBoder.BorderThickness.Left * 12; ;
+                    wfh.Width = width - StateBoder.BorderThickness.Left * 2; ;
                     wfh.Height = height - StateBoder.BorderThickness.Top * 2; ;
                 }
             }
@@ -157,7 +157,7 @@ namespace Galrarel5Plugin.UI.Views
         {
             // These subtractions match the ones used for the video host, so the labels stay the
             // same width as the video area.
-            double allocatedControlWidth = width - StateBoder.BorderThickness.Left * 12;
+            double allocatedControlWidth = width - StateBoder.BorderThickness.Left * 2;
             double allocatedControlHeight = height - StateBoder.BorderThickness.Top * 2;
 
             //adjust the size of the labels depending on the size of the video control
