@@ -201,6 +201,15 @@ namespace Galrarel5Plugin.UI.Views
         #region VideoControlView Events
         void VideoControlView_DataContextChanged(object sender, System.Windows.DependencyPropertyChangedEventArgs e)
         {
+            // The view model that is replaced no longer drives this view.
+            var oldViewModel = e.OldValue as VideoControlViewModel;
+            if (oldViewModel != null)
+            {
+                oldViewModel.PropertyChanged -= _viewModel_PropertyChanged;
+                oldViewModel.InitializedEvent -= ViewModel_InitializedEvent;
+                oldViewModel.PtzInitializedEvent -= ViewModel_PtzInitializedEvent;
+            }
+
             if (this.DataContext is VideoControlViewModel)
             {
                 Log.Info("Start VideoControlView.VideoControlView_DataContextChanged. DataContext is VideoControlViewModel.");
