@@ -23,6 +23,11 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// Video control view model.
         /// </summary>
         private VideoControlViewModel _videoControlViewModel;
+
+        /// <summary>
+        /// Why the camera XML failed validation, told by Validate.
+        /// </summary>
+        private string _errorDescription;
         #endregion
 
         #region Constructors
@@ -36,21 +41,18 @@ namespace Galrarel5Plugin.UI.ViewModels
         {
             if (cameraXml != null)
             {
-                string errorDescription;
-                // The camera model is parsed only when validation passes. Otherwise the model
-                // stays null and every property getter below would throw.
-                if (CameraModel.Validate(cameraXml.Root, out errorDescription))
+                // The camera model and its video are made only when validation passes. Otherwise
+                // the model stays null, and Validate reports the error description.
+                if (CameraModel.Validate(cameraXml.Root, out _errorDescription))
                 {
                     _cameraModel = CameraModel.Parse(cameraXml);
                     _cameraModel.IsInTrialMode = isInTrialMode;
                   
+                    _videoControlViewModel = new VideoControlViewModel(_cameraModel);
+                    // Forwards the video control's pan/tilt/zoom notice so that bindings on this
+                    // view model refresh too.
+                    _videoControlViewModel.PropertyChanged += VideoControlViewModelPropertyChanged;
                 }
-                // This runs even when validation failed, so the video control view model may
-                // receive a null camera model.
-                _videoControlViewModel = new VideoControlViewModel(_cameraModel);
-                // Forwards the video control's pan/tilt/zoom notice so that bindings on this view
-                // model refresh too.
-                _videoControlViewModel.PropertyChanged += VideoControlViewModelPropertyChanged;
             }
         }
         #endregion
@@ -202,19 +204,20 @@ namespace Galrarel5Plugin.UI.ViewModels
         {
             // Tells the caller whether the edited model differs from its loaded state, so the
             // caller knows whether to refresh.
-            refreshNeed = _cameraModel.IsChanged;
-            return _cameraModel.ToXmlDocument();
+            // Without a valid camera there is no configuration to give back.
+            refreshNeed = _cameraModel != null && _cameraModel.IsChanged;
+            return _cameraModel?.ToXmlDocument();
         }
 
 
         /// <summary>
-        /// Validates the configuration; it is always valid.
+        /// Validates the configuration; it is valid when the camera XML was.
         /// </summary>
         /// <returns></returns>
         public bool Validate(out string errormessage)
         {
-            bool isValid = true;
-            errormessage = string.Empty;
+            bool isValid = _cameraModel != null;
+            errormessage = _errorDescription ?? string.Empty;
             return isValid;
         }
 
