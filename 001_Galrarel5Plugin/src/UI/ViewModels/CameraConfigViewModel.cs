@@ -223,12 +223,11 @@ namespace Galrarel5Plugin.UI.ViewModels
 
 
         /// <summary>
-        /// Throws when no XML was given to the constructor, because the video control view model is
-        /// then null.
+        /// Without valid XML in the constructor there is no video control view model to dispose.
         /// </summary>
         public void Dispose()
         {
-            _videoControlViewModel.Dispose();
+            _videoControlViewModel?.Dispose();
         }
         #endregion
 
