@@ -188,11 +188,10 @@ namespace Galrarel5Plugin.UI.ViewModels
             get { return _cameraModel.RecordEventId; }
             set
             {
-                // No change notification is raised here. The narrowing cast drops the high bits of
-                // ids outside the int range.
                 if (_cameraModel.RecordEventId != value)
                 {
-                    _cameraModel.RecordEventId = (int)value;
+                    _cameraModel.RecordEventId = value;
+                    OnPropertyChanged("RecordEventId");
                 }
             }
         }
