@@ -171,7 +171,16 @@ namespace Galrarel5Plugin.UI.ViewModels
             {
                 if (_videoControlViewModel != value)
                 {
+                    // The replaced view model is this one's own: it is let go and disposed, and
+                    // the new one's pan/tilt/zoom notice is forwarded as the first one's was.
+                    if (_videoControlViewModel != null)
+                    {
+                        _videoControlViewModel.PropertyChanged -= VideoControlViewModelPropertyChanged;
+                        _videoControlViewModel.Dispose();
+                    }
                     _videoControlViewModel = value;
+                    if (_videoControlViewModel != null)
+                        _videoControlViewModel.PropertyChanged += VideoControlViewModelPropertyChanged;
                     OnPropertyChanged("VideoControlViewModel");
                 }
             }
