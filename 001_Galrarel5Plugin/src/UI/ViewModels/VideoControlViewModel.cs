@@ -90,7 +90,7 @@ namespace Galrarel5Plugin.UI.ViewModels
                 if (_cameraModel.IsPTEnabled != value)
                 {
                     _cameraModel.IsPTEnabled = value;
-                    OnPropertyChanged("IsPTEnabled");
+                    OnPropertyChanged("IsPtEnabled");
                 }
             }
 
