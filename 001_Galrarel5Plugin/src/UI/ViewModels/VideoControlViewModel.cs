@@ -123,7 +123,7 @@ namespace Galrarel5Plugin.UI.ViewModels
                 if (_cameraModel.IsSIMEnabled != value)
                 {
                     _cameraModel.IsSIMEnabled = value;
-                    OnPropertyChanged("IsSIMEnabled");
+                    OnPropertyChanged("IsSimEnabled");
                 }
             }
         }
