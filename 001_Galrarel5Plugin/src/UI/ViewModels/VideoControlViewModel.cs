@@ -170,7 +170,7 @@ namespace Galrarel5Plugin.UI.ViewModels
             set
             {
                 _cameraModel.DeviceId = value;
-                OnPropertyChanged("DeviceID");
+                OnPropertyChanged("DeviceId");
             }
         }
 
