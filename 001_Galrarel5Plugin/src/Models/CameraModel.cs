@@ -195,7 +195,7 @@ namespace Galrarel5Plugin.Models
                 DeviceId = (camerXml.Element(XML_DEVICE_ID) != null) ? camerXml.Element(XML_DEVICE_ID).Value : String.Empty,
                 LogicalId = (uint)((camerXml.Element(XML_LOGICAL_ID) != null) ? Convert.ToUInt32(camerXml.Element(XML_LOGICAL_ID).Value) : 0),
                 PtzId = (camerXml.Element(XML_PTZ_ID) != null) ? camerXml.Element(XML_PTZ_ID).Value : String.Empty,
-                GlobalNumber = (camerXml.Element(XML_GLOBAL_ID) != null) ? Convert.ToInt32(camerXml.Element(XML_GLOBAL_ID).Value) : 0,
+                GlobalNumber = (camerXml.Element(XML_GLOBAL_ID) != null) ? Convert.ToInt64(camerXml.Element(XML_GLOBAL_ID).Value) : 0,
                 PreRecordTime = new RecordTime(camerXml, XML_PRE_RECORD_TIME),
                 PostRecordTime = new RecordTime(camerXml, XML_POST_RECORD_TIME),
                 IsPTEnabled = (camerXml.Element(XML_ISPT) != null) ? Convert.ToBoolean(camerXml.Element(XML_ISPT).Value) : false,
