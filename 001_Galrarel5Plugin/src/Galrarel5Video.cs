@@ -972,7 +972,9 @@ namespace Galrarel5Plugin
         /// </summary>
         private void GotoPreset(XDocument xmlDeviceSpec, XDocument xmlActionConfiguration)
         {
-            var cameraModel = CameraModel.Parse(xmlDeviceSpec);
+            CameraModel cameraModel;
+            // A spec that does not parse as a camera leaves cameraModel null: no move is made.
+            CameraModel.TryParse(xmlDeviceSpec, out cameraModel);
             if (cameraModel != null)
             {
 
@@ -1032,10 +1034,11 @@ namespace Galrarel5Plugin
             Dictionary<string, string> pluginVariables)
         {
             FrameworkElement control = null;
-            var model = CameraModel.Parse(xmlDeviceSpec);
-            // This runs before the null check on model below, so a spec that fails to parse throws
-            // here instead of returning a null control.
-            model.IsInTrialMode = IsInTrialMode;
+            CameraModel model;
+            // A spec that does not parse as a camera leaves model null, and no control is made.
+            CameraModel.TryParse(xmlDeviceSpec, out model);
+            if (model != null)
+                model.IsInTrialMode = IsInTrialMode;
 
             if (xmlActionConfiguration != null)
             {
