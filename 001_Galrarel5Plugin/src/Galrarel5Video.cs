@@ -222,13 +222,14 @@ namespace Galrarel5Plugin
                     break;
             }
 
-            // An entry is recorded for every action, even those with no UI (control null), so each
-            // call adds a new map entry under a fresh Guid until DisposeAction removes it.
+            // Only an action with UI gets a map entry, under a fresh Guid, until DisposeAction
+            // removes it; one with no control (null) has nothing to dispose.
             KeyValuePair<Guid, FrameworkElement>? resultObject =
                 new KeyValuePair<Guid, FrameworkElement>(Guid.NewGuid(), control);
             // Guid.NewGuid makes a duplicate key here practically impossible, so Add is used
             // without a ContainsKey check.
-            _deviceActionMap.Add(resultObject.Value.Key, resultObject.Value.Value);
+            if (control != null)
+                _deviceActionMap.Add(resultObject.Value.Key, resultObject.Value.Value);
             return resultObject;
         }
 
@@ -608,8 +609,7 @@ namespace Galrarel5Plugin
         {
             Log.Info("Start Galrarel5Video.DisposeAction(...)");
             Trace.TraceInformation("Galrarel5: DisposeAction");
-            // Controls that are not IDisposable, and null entries, are still removed from the map
-            // when present; a null entry is left in place.
+            // Controls that are not IDisposable are still removed from the map when present.
             if (_deviceActionMap.ContainsKey(guid) && _deviceActionMap[guid] != null)
             {
                 if (_deviceActionMap[guid] is IDisposable)
