@@ -97,12 +97,11 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
         /// <inheritdoc />
         protected override void InitializeCompleted()
         {
-            // Visibility here depends on the device id alone. A "Failed To Connect" message set
-            // earlier is left unchanged when the id is present.
+            // The video is shown only when a viewer was made for a camera with a device id.
             this.ViewModel.PtzInitialized = true;
             this.ViewModel.Initialized = true;
             this.ViewModel.IsConnectionProgress = false;
-            if (!string.IsNullOrWhiteSpace(this.Model.DeviceId))
+            if (this.ViewModel.PViewer != null && !string.IsNullOrWhiteSpace(this.Model.DeviceId))
             {
                 this.ViewModel.IsVisible = true;
             }   
