@@ -41,7 +41,7 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
                 Galrarel5Video.Log.Info(
                     "ReplayVideoStrategy.StartInitialize - Galrarel API wrapper run ReplayVideo.");
                 // The returned viewer is stored without a null check, so the sizing below runs
-                // even if no viewer was created.
+                // even if no viewer was created; InitializeCompleted then shows no video.
                 this.ViewModel.PViewer = APIWrapper.ReplayVideo(
                     null, 
                     this.ViewModel.VideoPictureBoxHandle, 
@@ -74,9 +74,14 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
             this.ViewModel.Initialized = true;
             this.ViewModel.IsConnectionProgress = false;
 
-            // A missing device id is reported as having no replay video rather than as a
-            // connection failure. PtzInitialized is never set on the replay path.
-            if (!string.IsNullOrWhiteSpace(this.Model.DeviceId))
+            // No viewer (the replay did not start) is a connection failure, and a missing device
+            // id is reported as having no replay video. PtzInitialized is never set on the replay
+            // path.
+            if (this.ViewModel.PViewer == null)
+            {
+                this.ViewModel.ProgressMessage = "Failed To Connect";
+            }
+            else if (!string.IsNullOrWhiteSpace(this.Model.DeviceId))
             {
                 this.ViewModel.IsVisible = true;
             }
