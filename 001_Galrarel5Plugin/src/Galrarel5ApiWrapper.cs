@@ -360,8 +360,10 @@ namespace Galrarel5Plugin
                 }
                 catch (SocketException)
                 {
+                    // Nothing is kept for a name that did not resolve, so the next login tries
+                    // again.
                     hostIP = null;
-                    server.IPfromHost = "0.0.0.0";
+                    server.IPfromHost = null;
                 }
             }
             return hostIP;

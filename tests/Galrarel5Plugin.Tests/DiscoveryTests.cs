@@ -41,6 +41,18 @@ namespace Galrarel5Plugin.Tests
             Assert.NotEmpty(server.IPfromHost);
         }
 
+        [Fact]
+        public void AHostNameThatDidNotResolveIsResolvedAgainAtTheNextLogin()
+        {
+            var server = TestSite.Server();
+            var wrapper = new Galrarel5ApiWrapper();
+            server.HostOrIP = "galrarel5-test.invalid";  // stands in for a name whose look-up fails for now
+            Assert.Equal(ResultCode.ResultCode_Failure, wrapper.TestLogin(server, false));
+
+            server.HostOrIP = "localhost";  // the look-up answers again
+            Assert.Equal(ResultCode.ResultCode_Success, wrapper.TestLogin(server, false));
+        }
+
         [Theory]
         [InlineData("wrong", "38880")]  // the server refuses the password
         [InlineData(TestSite.Password, "38881")]  // no server at that address
