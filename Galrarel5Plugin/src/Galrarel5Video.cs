@@ -315,9 +315,9 @@ namespace Galrarel5Plugin
                             deviceConfigControl = new CameraConfigView(cViewModel);
                         }
                     }
-                    catch (XamlParseException existception)
+                    catch (XamlParseException ex)
                     {
-                        WriteToLog(existception);
+                        WriteToLog(ex);
                         deviceConfigControl = null;
                     }
                     break;
@@ -504,8 +504,8 @@ namespace Galrarel5Plugin
         /// <returns>Device Configurations in XML format for all child devices discovered</returns>
         public override XDocument DiscoverDescendents(short deviceNamespaceId, XDocument deviceConfiguration)
         {
-            var Galrarel5 = new Galrarel5ApiWrapper();
-            ServerModel parentDevice = new ServerModel();
+            var api = new Galrarel5ApiWrapper();
+            ServerModel parentDevice;
             XDocument descendents = null;
             string errorString = string.Empty;
 
@@ -517,7 +517,7 @@ namespace Galrarel5Plugin
                 {
                     // Exceptions from the server are traced and swallowed, so a failed discovery
                     // also returns null.
-                    descendents = Galrarel5.DiscoverDescendents(parentDevice);
+                    descendents = api.DiscoverDescendents(parentDevice);
                 }
                 catch(Exception ex)
                 {
@@ -673,10 +673,9 @@ namespace Galrarel5Plugin
                     }
 
                     var config = GotoPresetAction.CreateFromXML(xmlActionConfig);
-                        // The view model is built even when no control will be shown, so
-                        // ReadActionConfiguration can still return the preset configuration.
-                        _gotoPresetConfigViewModel = new GotoPresetConfigViewModel(config, xmlDeviceConfig);
-                        var gotoPresetConfigModel = GotoPresetAction.CreateFromXML(xmlActionConfig);
+                    // The view model is built even when no control will be shown, so
+                    // ReadActionConfiguration can still return the preset configuration.
+                    _gotoPresetConfigViewModel = new GotoPresetConfigViewModel(config, xmlDeviceConfig);
                     if (cameraModel != null)
                     {
                         // A camera with no presets gets a plain label instead of the selection
