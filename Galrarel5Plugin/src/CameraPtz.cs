@@ -43,7 +43,7 @@ namespace Galrarel5Plugin
                         {
                             break;
                         }
-                        else if (camera.AvCamera == null)
+                        else
                         {
                             System.Threading.Thread.Sleep(250);
                         }
@@ -87,7 +87,6 @@ namespace Galrarel5Plugin
             {
                 if (_cameraModel.AvPtz == null)
                 {
-                     result = false;
                     return result;
                 }
                 else

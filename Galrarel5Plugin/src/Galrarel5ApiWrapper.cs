@@ -152,7 +152,7 @@ namespace Galrarel5Plugin
                     {
                         break;
                     }
-                    else if (camera.AvCamera == null)
+                    else
                     {
                         System.Threading.Thread.Sleep(500);
                     }
@@ -212,7 +212,7 @@ namespace Galrarel5Plugin
                     {
                         break;
                     }
-                    else if (camera.AvCamera == null)
+                    else
                     {
                         System.Threading.Thread.Sleep(500);
                     }
@@ -285,7 +285,7 @@ namespace Galrarel5Plugin
                 return ResultCode.ResultCode_Failure;
             hostIP = resolveHost(server, isNew);
             if (hostIP == null)
-                endpoint = new IPEndPoint(IPAddress.Parse("0.0.0.0"), Convert.ToInt32(server.Port));
+                endpoint = new IPEndPoint(IPAddress.Any, Convert.ToInt32(server.Port));
             else
                 endpoint = new IPEndPoint(hostIP, Convert.ToInt32(server.Port));
             if (server.NVR == null)
@@ -443,10 +443,9 @@ namespace Galrarel5Plugin
                 return ResultCode.ResultCode_Failure;
             }
 
-            var numCameras = 0;
             var camerasList = new CameraDetails[Math.Max(100, server.NVR.Devices.Count)];
             var deviceList = server.NVR.Devices;
-            numCameras = server.NVR.Devices.Count;
+            var numCameras = server.NVR.Devices.Count;
             for (var i = 0; i < numCameras; i++)
             {
                 CameraDetails cam = new CameraDetails();
@@ -472,9 +471,9 @@ namespace Galrarel5Plugin
                             if (ptz != null)
                             {
                                 PtzCapapabilities caps = ptz.Capabilities;
-                                cam.IsPTEnabled = ((caps & PtzCapapabilities.HasPanTilt) == 0) ? false : true;
-                                cam.IsZEnabled = ((caps & PtzCapapabilities.HasZoomControl) == 0) ? false : true;
-                                cam.IsSIMEnabled = ((caps & PtzCapapabilities.HasSimPanTilt) == 0) ? false : true;
+                                cam.IsPTEnabled = (caps & PtzCapapabilities.HasPanTilt) != 0;
+                                cam.IsZEnabled = (caps & PtzCapapabilities.HasZoomControl) != 0;
+                                cam.IsSIMEnabled = (caps & PtzCapapabilities.HasSimPanTilt) != 0;
                             }
                         }
                     }

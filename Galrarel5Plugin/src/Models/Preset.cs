@@ -91,7 +91,7 @@ namespace Galrarel5Plugin.Models
             List<PtzPreset> apiPresets = camera.AvPtz.Presets;
             List<Preset> presets = new List<Preset>();
 
-            int count = 0;              count = apiPresets.Count;
+            int count = apiPresets.Count;
             for(int i=0; i<count; ++i)
             {
                 var p = new Preset((Int32)apiPresets[i].index, 
