@@ -34,12 +34,12 @@ namespace Galrarel5Plugin.Models
             }
         }
 
-        #region CONSTANS
+        #region CONSTANTS
 
         public const string XML_ROOT = "camera";
         public const string XML_SERVER = "server";
         public const string XML_NAME = "name";
-        public const string XML_CAMERCHANNEL = "camerachannel";
+        public const string XML_CAMERA_CHANNEL = "camerachannel";
         public const string XML_DEVICE_ID = "deviceid";
         public const string XML_LOGICAL_ID = "logicalid";
         public const string XML_PTZ_ID = "ptzid";
@@ -147,7 +147,7 @@ namespace Galrarel5Plugin.Models
             // Element names must match the ones Parse reads. Server.HostOrIP must be set, since a
             // null host makes the url attribute throw. StateMonitored is always written as true
             // and never read back. Mode, IsActive, Desc, IsChanged, IsInTrialMode and the replay
-            // times are not written at all. Booleans are written as "True"/"False", which
+            // times are not written at all. Booleans are written as "true"/"false", which
             // Convert.ToBoolean accepts.
             XElement cameraConfig = new XElement(XML_ROOT,
                                                     Server.ToXmlElement(),
@@ -179,30 +179,29 @@ namespace Galrarel5Plugin.Models
         /// <summary>
         /// Parse xml document and get a camera configuration
         /// </summary>
-        /// <param name="camerXml"></param>
+        /// <param name="cameraXml"></param>
         /// <returns></returns>
-        public static CameraModel Parse(XElement camerXml)
+        public static CameraModel Parse(XElement cameraXml)
         {
-            Galrarel5ApiWrapper aw = new Galrarel5ApiWrapper();
-            Guard.ArgumentIsNotNull(camerXml, "camerXml");
+            Guard.ArgumentIsNotNull(cameraXml, "cameraXml");
 
             // A missing element falls back to an empty string, 0, false, or -1 for RecordEventId.
             // An element that is present but is not a valid number or boolean throws, as does a
             // negative logicalid. The server element and all of its children are required.
             CameraModel camera = new CameraModel
             {
-                Name = (camerXml.Element(XML_NAME) != null) ? camerXml.Element(XML_NAME).Value : String.Empty,
-                DeviceId = (camerXml.Element(XML_DEVICE_ID) != null) ? camerXml.Element(XML_DEVICE_ID).Value : String.Empty,
-                LogicalId = (uint)((camerXml.Element(XML_LOGICAL_ID) != null) ? Convert.ToUInt32(camerXml.Element(XML_LOGICAL_ID).Value) : 0),
-                PtzId = (camerXml.Element(XML_PTZ_ID) != null) ? camerXml.Element(XML_PTZ_ID).Value : String.Empty,
-                GlobalNumber = (camerXml.Element(XML_GLOBAL_ID) != null) ? Convert.ToInt64(camerXml.Element(XML_GLOBAL_ID).Value) : 0,
-                PreRecordTime = new RecordTime(camerXml, XML_PRE_RECORD_TIME),
-                PostRecordTime = new RecordTime(camerXml, XML_POST_RECORD_TIME),
-                IsPTEnabled = (camerXml.Element(XML_ISPT) != null) ? Convert.ToBoolean(camerXml.Element(XML_ISPT).Value) : false,
-                IsZEnabled = (camerXml.Element(XML_ISZ) != null) ? Convert.ToBoolean(camerXml.Element(XML_ISZ).Value) : false,
-                IsSIMEnabled = (camerXml.Element(XML_ISSIM) != null) ? Convert.ToBoolean(camerXml.Element(XML_ISSIM).Value) : false,
-                RecordEventId = (camerXml.Element(XML_RECORD_EVENTID) != null) ? Convert.ToInt64(camerXml.Element(XML_RECORD_EVENTID).Value) : -1,
-                Server = ServerModel.Parse(camerXml.Element(XML_SERVER))
+                Name = (cameraXml.Element(XML_NAME) != null) ? cameraXml.Element(XML_NAME).Value : String.Empty,
+                DeviceId = (cameraXml.Element(XML_DEVICE_ID) != null) ? cameraXml.Element(XML_DEVICE_ID).Value : String.Empty,
+                LogicalId = (cameraXml.Element(XML_LOGICAL_ID) != null) ? Convert.ToUInt32(cameraXml.Element(XML_LOGICAL_ID).Value) : 0,
+                PtzId = (cameraXml.Element(XML_PTZ_ID) != null) ? cameraXml.Element(XML_PTZ_ID).Value : String.Empty,
+                GlobalNumber = (cameraXml.Element(XML_GLOBAL_ID) != null) ? Convert.ToInt64(cameraXml.Element(XML_GLOBAL_ID).Value) : 0,
+                PreRecordTime = new RecordTime(cameraXml, XML_PRE_RECORD_TIME),
+                PostRecordTime = new RecordTime(cameraXml, XML_POST_RECORD_TIME),
+                IsPTEnabled = (cameraXml.Element(XML_ISPT) != null) ? Convert.ToBoolean(cameraXml.Element(XML_ISPT).Value) : false,
+                IsZEnabled = (cameraXml.Element(XML_ISZ) != null) ? Convert.ToBoolean(cameraXml.Element(XML_ISZ).Value) : false,
+                IsSIMEnabled = (cameraXml.Element(XML_ISSIM) != null) ? Convert.ToBoolean(cameraXml.Element(XML_ISSIM).Value) : false,
+                RecordEventId = (cameraXml.Element(XML_RECORD_EVENTID) != null) ? Convert.ToInt64(cameraXml.Element(XML_RECORD_EVENTID).Value) : -1,
+                Server = ServerModel.Parse(cameraXml.Element(XML_SERVER))
             };
             return camera;
         }
@@ -210,15 +209,15 @@ namespace Galrarel5Plugin.Models
         /// <summary>
         /// Parse xml document and get a camera configuration
         /// </summary>
-        /// <param name="serverConfiguration"></param>
+        /// <param name="cameraConfiguration"></param>
         /// <returns></returns>
-        public static CameraModel Parse(XDocument serverConfiguration)
+        public static CameraModel Parse(XDocument cameraConfiguration)
         {
             // A null document gives null rather than an exception.
             CameraModel camera = null;
-            if (serverConfiguration != null)
+            if (cameraConfiguration != null)
             {
-                camera = Parse(serverConfiguration.Root);
+                camera = Parse(cameraConfiguration.Root);
             }
             return camera;
         }
@@ -247,10 +246,10 @@ namespace Galrarel5Plugin.Models
         /// <summary>
         /// errorMessage is always empty here.
         /// </summary>
-        public static bool Validate(XElement serverConfiguration, out string errorMessage)
+        public static bool Validate(XElement cameraConfiguration, out string errorMessage)
         {
             errorMessage = String.Empty;
-            CameraModel model = Parse(serverConfiguration);
+            CameraModel model = Parse(cameraConfiguration);
             return (model != null);
         }
 
