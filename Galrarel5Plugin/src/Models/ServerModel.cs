@@ -1,5 +1,4 @@
 using System;
-using System.Net;
 using System.Xml.Linq;
 using Galrarel5Plugin.Helpers;
 using TorreVio;
@@ -38,8 +37,7 @@ namespace Galrarel5Plugin.Models
         /// </summary>
         public ServerModel(bool isNew)
         {
-            ushort port = ServerModel.DEFAULT_PORT;
-            this.Port = port.ToString();
+            this.Port = DEFAULT_PORT.ToString();
             this.IsNew = isNew;
         }
 
@@ -129,27 +127,6 @@ namespace Galrarel5Plugin.Models
             // Takes the shared control center from Galrarel5Video. NVR stays null until a login
             // sets it.
             serverModel.ControlCenter = Galrarel5Video.ControlCenter;
-
-            IPAddress ip = null;
-            IPAddress parsedIp = null;
-            if (IPAddress.TryParse(serverModel.HostOrIP, out parsedIp))
-            {
-                ip = parsedIp;
-            }
-            else if (IPAddress.TryParse(serverModel.IPfromHost, out parsedIp))
-            {
-                ip = parsedIp;
-            }
-
-            if (ip == null)
-            {
-                IPAddress anyIp = IPAddress.Parse("0.0.0.0");
-                IPEndPoint fromHost = new IPEndPoint(anyIp, Convert.ToInt32(serverModel.Port));
-            }
-            else
-            {
-                IPEndPoint fromHost = new IPEndPoint(ip, Convert.ToInt32(serverModel.Port));
-            }
             return serverModel;
         }
 
