@@ -61,7 +61,7 @@ namespace Galrarel5Plugin.Actions
 
             var actionConfigXml = new XDocument(new XDeclaration("1.0", "utf-8", "yes"),
               new XElement(XML_Action,
-                 new XElement(XML_ActionType, 2),
+                 new XElement(XML_ActionType, (short)VideoAction.DisplayVideoClip),
                  new XElement(XML_RETRIEVAL_TIME, RetrievalTime),
                  optionalElements)
             );

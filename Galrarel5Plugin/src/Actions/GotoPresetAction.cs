@@ -24,7 +24,7 @@ namespace Galrarel5Plugin.Actions
         {
             var actionConfigXml = new XDocument(new XDeclaration("1.0", "utf-8", "yes"),
                 new XElement(XML_Action,
-                    new XElement(XML_ActionType, 4),
+                    new XElement(XML_ActionType, (short)VideoAction.GotoPreset),
                     new XElement(XML_PresetId, PresetId))
                 );
             return actionConfigXml;
