@@ -85,12 +85,12 @@ namespace Galrarel5Plugin.UI.ViewModels
 
         #endregion
         #region constructor
-        public GotoPresetConfigViewModel(GotoPresetAction action, XDocument XmlDeviceConfig)
+        public GotoPresetConfigViewModel(GotoPresetAction action, XDocument xmlDeviceConfig)
         {
             // The PTZ flags read false until the worker finishes, so the view shows a progress
             // state first.
             IsConnectionProgress = true;
-            _xmlDeviceConfig = XmlDeviceConfig;
+            _xmlDeviceConfig = xmlDeviceConfig;
             CameraModel cModel = CameraModel.Parse(_xmlDeviceConfig);
             isPtzCameraBackgroundWorker = new BackgroundWorker();
             isPtzCameraBackgroundWorker.DoWork += IsPtzCameraBackgroundWorker_DoWork;
@@ -272,14 +272,7 @@ namespace Galrarel5Plugin.UI.ViewModels
                     }
                 }
 
-                if (cModel.IsPTEnabled)
-                {
-                    isPt = true;
-                }
-                else
-                {
-                    isPt = false;
-                }
+                isPt = cModel.IsPTEnabled;
             }
             return isPt;
         }
@@ -312,14 +305,7 @@ namespace Galrarel5Plugin.UI.ViewModels
                 }
 
 
-                if (cModel.IsZEnabled)
-                {
-                    isZ = true;
-                }
-                else
-                {
-                    isZ = false;
-                }
+                isZ = cModel.IsZEnabled;
 
             }
             return isZ;
