@@ -143,12 +143,12 @@ namespace Galrarel5Plugin.UI.Views
 
             // The host is resized only when the control is larger than both borders together,
             // which keeps the host size from going negative.
-            if (width > StateBoder.BorderThickness.Left * 2)
+            if (width > StateBorder.BorderThickness.Left * 2)
             {
-                if (height > StateBoder.BorderThickness.Top * 2)
+                if (height > StateBorder.BorderThickness.Top * 2)
                 {
-                    wfh.Width = width - StateBoder.BorderThickness.Left * 2; ;
-                    wfh.Height = height - StateBoder.BorderThickness.Top * 2; ;
+                    wfh.Width = width - StateBorder.BorderThickness.Left * 2;
+                    wfh.Height = height - StateBorder.BorderThickness.Top * 2;
                 }
             }
         }
@@ -157,8 +157,8 @@ namespace Galrarel5Plugin.UI.Views
         {
             // These subtractions match the ones used for the video host, so the labels stay the
             // same width as the video area.
-            double allocatedControlWidth = width - StateBoder.BorderThickness.Left * 2;
-            double allocatedControlHeight = height - StateBoder.BorderThickness.Top * 2;
+            double allocatedControlWidth = width - StateBorder.BorderThickness.Left * 2;
+            double allocatedControlHeight = height - StateBorder.BorderThickness.Top * 2;
 
             //adjust the size of the labels depending on the size of the video control
             TrialLabelTop.Width = allocatedControlWidth;

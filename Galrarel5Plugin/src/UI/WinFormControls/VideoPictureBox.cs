@@ -55,12 +55,12 @@ namespace Galrarel5Plugin.UI.WinFormControls
         /// Edges count as inside, so a point on a border shared by two regions matches whichever
         /// region is tested first.
         /// </summary>
-        static public bool PointIsInRegion(System.Windows.Point position, Rect regionBoudary)
+        static public bool PointIsInRegion(System.Windows.Point position, Rect regionBoundary)
         {
-            if ((position.X < regionBoudary.Left) ||
-                (position.X > regionBoudary.Right) ||
-                (position.Y < regionBoudary.Top) ||
-                (position.Y > regionBoudary.Bottom))
+            if ((position.X < regionBoundary.Left) ||
+                (position.X > regionBoundary.Right) ||
+                (position.Y < regionBoundary.Top) ||
+                (position.Y > regionBoundary.Bottom))
             {
                 return false;
             }else
@@ -449,7 +449,7 @@ namespace Galrarel5Plugin.UI.WinFormControls
         }
 
         /// <summary>
-        /// Required by Galrarel to recieve mouse scroll events without the user having to click
+        /// Required by Galrarel to receive mouse scroll events without the user having to click
         /// </summary>
         private void SetVideoControlFocus()
         {
