@@ -121,13 +121,13 @@ namespace Galrarel5Plugin
         /// <summary>
         /// Plays back recorded video of the camera.
         /// </summary>
-        /// <param name="pViewer">Stream group, replaced by a newly created one</param>
+        /// <param name="streamGroup">Stream group, replaced by a newly created one</param>
         /// <param name="videoPictureBoxHandle">Control to assign the video stream to</param>
         /// <param name="camera">Camera to play back</param>
         /// <param name="beginTime">Time to begin video playback</param>
         /// <param name="endTime">Time to end video playback</param>
         /// <returns></returns>
-        public IStreamGroup ReplayVideo(IStreamGroup pViewer, IntPtr videoPictureBoxHandle, CameraModel camera, DateTime beginTime, DateTime endTime)
+        public IStreamGroup ReplayVideo(IStreamGroup streamGroup, IntPtr videoPictureBoxHandle, CameraModel camera, DateTime beginTime, DateTime endTime)
         {
             try
             {
@@ -157,14 +157,14 @@ namespace Galrarel5Plugin
                         System.Threading.Thread.Sleep(500);
                     }
                 }
-                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Recorded);
-                if (pViewer != null)
+                streamGroup = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Recorded);
+                if (streamGroup != null)
                 {
                     // Limits playback to the range from beginTime to endTime and starts at
                     // beginTime.
-                    pViewer.SetCurrentPositionWithBounds(beginTime, endTime, beginTime);
+                    streamGroup.SetCurrentPositionWithBounds(beginTime, endTime, beginTime);
                     IStreamWindow sw = null;
-                    camera.Server.ControlCenter.CreateStreamWindow(camera.AvCamera, pViewer, out sw);
+                    camera.Server.ControlCenter.CreateStreamWindow(camera.AvCamera, streamGroup, out sw);
                     StreamWindow = sw;
                     if (StreamWindow != null)
                     {
@@ -175,7 +175,7 @@ namespace Galrarel5Plugin
                     ImagePanel = new ImagePanel();
                     setControl(ImagePanel, StreamWindow, videoPictureBoxHandle);
 
-                    pViewer.Play();
+                    streamGroup.Play();
                 }
                 Galrarel5Video.Log.Info("End Galrarel5ApiWrapper.ReplayVideo(...). beginTime = " + beginTime.ToString());
             }
@@ -183,10 +183,10 @@ namespace Galrarel5Plugin
             {
                 Galrarel5Video.WriteToLog(e);
             }
-            return pViewer;
+            return streamGroup;
         }
 
-        public IStreamGroup PlayLiveVideo(IStreamGroup pViewer, IntPtr videoPictureBoxHandle, CameraModel camera)
+        public IStreamGroup PlayLiveVideo(IStreamGroup streamGroup, IntPtr videoPictureBoxHandle, CameraModel camera)
         {
             try
             {
@@ -219,11 +219,11 @@ namespace Galrarel5Plugin
                 }
                 // Unlike replay, live view also refreshes AvPtz here, which the PTZ controls on
                 // the same CameraModel depend on.
-                pViewer = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Live);
-                if (pViewer != null)
+                streamGroup = camera.Server.ControlCenter.CreateStreamGroup(PlaybackMode.Live);
+                if (streamGroup != null)
                 {
                     IStreamWindow sw = null;
-                    camera.Server.ControlCenter.CreateStreamWindow(camera.AvCamera, pViewer, out sw);
+                    camera.Server.ControlCenter.CreateStreamWindow(camera.AvCamera, streamGroup, out sw);
                     StreamWindow = sw;
                     if (StreamWindow != null)
                     {
@@ -231,7 +231,7 @@ namespace Galrarel5Plugin
                     }
                     ImagePanel = new ImagePanel();
                     setControl(ImagePanel, StreamWindow, videoPictureBoxHandle);
-                    pViewer.Play();
+                    streamGroup.Play();
                 }
                 Galrarel5Video.Log.Info("Finish Galrarel5ApiWrapper.PlayLiveVideo(...).");
             }
@@ -240,7 +240,7 @@ namespace Galrarel5Plugin
                 Galrarel5Video.WriteToLog(e);
 
             }
-            return pViewer;
+            return streamGroup;
 
         }
 

@@ -21,8 +21,8 @@ namespace Galrarel5
         /// </summary>
         Size resizeCamera(IEntityCamera avcam, int width);
         Size resizeCameraH(IEntityCamera avcam, int height);
-        IStreamGroup ReplayVideo(IStreamGroup pViewer, IntPtr videoPictureBoxHandle, CameraModel camera, DateTime beginTime, DateTime endTime);
-        IStreamGroup PlayLiveVideo(IStreamGroup pViewer, IntPtr videoPictureBoxHandle, CameraModel camera);
+        IStreamGroup ReplayVideo(IStreamGroup streamGroup, IntPtr videoPictureBoxHandle, CameraModel camera, DateTime beginTime, DateTime endTime);
+        IStreamGroup PlayLiveVideo(IStreamGroup streamGroup, IntPtr videoPictureBoxHandle, CameraModel camera);
         void CreateVideoClip(CameraModel camera);
         ResultCode TestLogin(ServerModel server, bool isNew);
         XDocument DiscoverDescendents(Galrarel5Plugin.Models.ServerModel server);

@@ -21,10 +21,8 @@ namespace Galrarel5Plugin.UI.ViewModels
     /// </summary>
     public class VideoControlViewModel : NotifyPropertyChangedBase, IDisposable
     {
-        //Public
-
-        // Create the stream group - Live and Recorded.
-        public IStreamGroup PViewer { get; set; }
+        // The stream group - Live or Recorded.
+        public IStreamGroup StreamGroup { get; set; }
 
         /// <summary>
         /// Replacing the wrapper after construction does not reach the strategy, because the
@@ -32,8 +30,8 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// </summary>
         public IGalrarel5APIWrapper APIWrapper
         {
-            get { return _pAPIWrapper; }
-            set { _pAPIWrapper = value; }
+            get { return _apiWrapper; }
+            set { _apiWrapper = value; }
         }
 
 
@@ -49,7 +47,7 @@ namespace Galrarel5Plugin.UI.ViewModels
         private string _progressMessage = "Connecting...";
         private bool _isConnectionProgress;
 
-        private IGalrarel5APIWrapper _pAPIWrapper;
+        private IGalrarel5APIWrapper _apiWrapper;
 
         private BackgroundWorker _replayVideoBackgroundWorker = new BackgroundWorker();
         private VideoStrategyBase _videoStrategy; // This VideoViewModel's Strategy.
@@ -60,7 +58,7 @@ namespace Galrarel5Plugin.UI.ViewModels
             Log.Info("Start VideoControlViewModel.Constructor. CameraMode is {0}.", camera.Mode.ToString());
             // The wrapper must exist before the factory call below, because the strategy's
             // constructor reads viewModel.APIWrapper.
-            _pAPIWrapper = new Galrarel5ApiWrapper();
+            _apiWrapper = new Galrarel5ApiWrapper();
             _cameraModel = camera;
 
             this.LiveVideoCommands = new LiveVideoCameraCommands(this);
@@ -307,48 +305,48 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// </summary>
         public void Reverse2X(float speed)
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Play();
+                StreamGroup.Play();
                 if (speed < -8)
                 {
                     speed = -8;
                 }
-                PViewer.Speed = speed;
+                StreamGroup.Speed = speed;
             }
         }
 
         public void Reverse1X()
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Play();
-                PViewer.Speed = -1;
+                StreamGroup.Play();
+                StreamGroup.Speed = -1;
             }
         }
 
         public void Pause()
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Pause();
+                StreamGroup.Pause();
             }
         }
 
         public void Resume()
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Play();
+                StreamGroup.Play();
             }
         }
 
         public void Forward1X()
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Play();
-                PViewer.Speed = 1;
+                StreamGroup.Play();
+                StreamGroup.Speed = 1;
             }
         }
 
@@ -357,14 +355,14 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// </summary>
         public void Forward2X(float speed)
         {
-            if (PViewer != null)
+            if (StreamGroup != null)
             {
-                PViewer.Play();
+                StreamGroup.Play();
                 if (speed > 8)
                 {
                     speed = 8;
                 }
-                PViewer.Speed = speed;
+                StreamGroup.Speed = speed;
 
             }
         }
@@ -378,10 +376,10 @@ namespace Galrarel5Plugin.UI.ViewModels
             Log.Info("Start VideoControlViewModel.PlayVideo(IntPtr handle). handle=" + handle.ToString());
             this.VideoPictureBoxHandle = handle;
 
-            //It's not NVR patten, Check the server connection at first.
+            // Check the server connection first.
             if (_cameraModel.Server.NVR == null)
             {
-                if (_pAPIWrapper.TestLogin(_cameraModel.Server, false) == ResultCode.ResultCode_Success)
+                if (_apiWrapper.TestLogin(_cameraModel.Server, false) == ResultCode.ResultCode_Success)
                 {
                     _videoStrategy.Play();
                 }
@@ -399,7 +397,7 @@ namespace Galrarel5Plugin.UI.ViewModels
         }
 
         /// <summary>
-        /// The IsDisposed flag makes repeated calls do nothing. PViewer is set to null, so the
+        /// The IsDisposed flag makes repeated calls do nothing. StreamGroup is set to null, so the
         /// speed controls become no-ops afterwards.
         /// </summary>
         public void Dispose()
@@ -409,20 +407,20 @@ namespace Galrarel5Plugin.UI.ViewModels
             {
                 IsDisposed = true;
 
-                if (_pAPIWrapper.StreamWindow != null)
+                if (_apiWrapper.StreamWindow != null)
                 {
-                    _pAPIWrapper.StreamWindow.Dispose();
+                    _apiWrapper.StreamWindow.Dispose();
                 }
 
-                if (_pAPIWrapper.ImagePanel != null)
+                if (_apiWrapper.ImagePanel != null)
                 {
-                    _pAPIWrapper.ImagePanel.Dispose();
+                    _apiWrapper.ImagePanel.Dispose();
                 }
 
-                if (PViewer != null)
+                if (StreamGroup != null)
                 {
-                    PViewer.Dispose();
-                    PViewer = null;
+                    StreamGroup.Dispose();
+                    StreamGroup = null;
                 }
 
                 if (_replayVideoBackgroundWorker != null)

@@ -269,7 +269,7 @@ namespace Galrarel5Plugin.UI.Views
 
             // This event can arrive off the UI thread, so the display mode is applied through the
             // picture box's Invoke.
-            if (IsActiveMenuDisplayMode() && _viewModel.PViewer != null)
+            if (IsActiveMenuDisplayMode() && _viewModel.StreamGroup != null)
             {
                 // Check Ptz commands buttons with Ptz enable property.
                 videoPictureBox.Invoke((System.Windows.Forms.MethodInvoker)(() =>

@@ -44,8 +44,8 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
 
                 // A null viewer means the connection failed. The early return skips PTZ setup and
                 // sizing and leaves "Failed To Connect" as the message.
-                this.ViewModel.PViewer = APIWrapper.PlayLiveVideo(null, this.ViewModel.VideoPictureBoxHandle, this.Model);
-                if (this.ViewModel.PViewer == null)
+                this.ViewModel.StreamGroup = APIWrapper.PlayLiveVideo(null, this.ViewModel.VideoPictureBoxHandle, this.Model);
+                if (this.ViewModel.StreamGroup == null)
                 {
                     this.ViewModel.ProgressMessage = "Failed To Connect";
                     Galrarel5Video.Log.Info("VideoControlViewModel.StartInitialize(). Failed to connect to camera");
@@ -101,7 +101,7 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
             this.ViewModel.PtzInitialized = true;
             this.ViewModel.Initialized = true;
             this.ViewModel.IsConnectionProgress = false;
-            if (this.ViewModel.PViewer != null && !string.IsNullOrWhiteSpace(this.Model.DeviceId))
+            if (this.ViewModel.StreamGroup != null && !string.IsNullOrWhiteSpace(this.Model.DeviceId))
             {
                 this.ViewModel.IsVisible = true;
             }   

@@ -42,7 +42,7 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
                     "ReplayVideoStrategy.StartInitialize - Galrarel API wrapper run ReplayVideo.");
                 // The returned viewer is stored without a null check, so the sizing below runs
                 // even if no viewer was created; InitializeCompleted then shows no video.
-                this.ViewModel.PViewer = APIWrapper.ReplayVideo(
+                this.ViewModel.StreamGroup = APIWrapper.ReplayVideo(
                     null, 
                     this.ViewModel.VideoPictureBoxHandle, 
                     this.Model,
@@ -77,7 +77,7 @@ namespace Galrarel5Plugin.UI.ViewModels.VideoStrategies
             // No viewer (the replay did not start) is a connection failure, and a missing device
             // id is reported as having no replay video. PtzInitialized is never set on the replay
             // path.
-            if (this.ViewModel.PViewer == null)
+            if (this.ViewModel.StreamGroup == null)
             {
                 this.ViewModel.ProgressMessage = "Failed To Connect";
             }
