@@ -267,7 +267,7 @@ namespace Galrarel5Plugin
                     camera.AvPtz = camera.Server.NVR.GetEntityById(camera.PtzId) as IEntityPtz;
                     if (camera.AvCamera != null)
                         camera.AvCamera.SetManualRecord(true);
-                    System.Threading.Thread.Sleep((int)camera.PostRecordTime.Value * 1000);
+                    System.Threading.Thread.Sleep(camera.PostRecordTime.Value * 1000);
                     if (camera.AvCamera != null)
                         camera.AvCamera.SetManualRecord(false);
                 }

@@ -123,12 +123,12 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// </value>
         public Decimal PreRecordTime
         {
-            get { return (Decimal)_cameraModel.PreRecordTime.Value; }
+            get { return _cameraModel.PreRecordTime.Value; }
             set
             {
                 // The comparison is made in Decimal so that an unchanged value raises no
                 // notification.
-                if ((Decimal)_cameraModel.PreRecordTime.Value != value)
+                if (_cameraModel.PreRecordTime.Value != value)
                 {
                     // The fraction is truncated toward zero, so 2.9 is stored as 2. Reading it
                     // back gives 2, not the bound value.
@@ -146,10 +146,10 @@ namespace Galrarel5Plugin.UI.ViewModels
         /// </value>
         public Decimal PostRecordTime
         {
-            get { return (Decimal)_cameraModel.PostRecordTime.Value; }
+            get { return _cameraModel.PostRecordTime.Value; }
             set
             {
-                if ((Decimal)_cameraModel.PostRecordTime.Value != value)
+                if (_cameraModel.PostRecordTime.Value != value)
                 {
                     // This truncates like the pre-record time does. For example, 10.5 becomes 10.
                     _cameraModel.PostRecordTime.Value = (int)value;
