@@ -379,7 +379,7 @@ namespace Galrarel5Plugin
                 new XElement("name", "Camera(s)"),
                 new XElement("description", ""),
                 new XElement("namespaceid", 1153),
-                new XElement("parentnamespaceid", 1154),
+                new XElement("parentnamespaceid", Galrarel5Video.Galrarel5VideoServerNamespaceId),
                 new XElement("iscollection", Boolean.TrueString)
                 );
 
@@ -407,7 +407,7 @@ namespace Galrarel5Plugin
                     childCameras.Add(new XElement("node",
                             new XElement("name", cam.Name),
                             new XElement("description", cam.Desc),
-                            new XElement("namespaceid", 1155),
+                            new XElement("namespaceid", Galrarel5Video.Galrarel5VideoCameraNamespaceId),
                             new XElement("parentnamespaceid", 1153),
                             new XElement("iscollection", Boolean.FalseString),
                             new XElement("configuration", cameraModel.ToXmlElement())));

@@ -31,11 +31,11 @@ namespace Galrarel5Plugin
     [AddIn("Galrarel 5 Video Server Plugin", Version = "1.0b", Description = "This plugin provides support of Galrarel 5 Video server connections in PremiSys", Publisher = "TelmeVan")]
     public class Galrarel5Video: PremisysDeviceViewBaseB
     {
-        #region Private Constants
+        #region Constants
         private const string LicenseFileName = "Galrarel5.lf";
 
-        private const int Galrarel5VideoServerNamespaceId = 1154;
-        private const int Galrarel5VideoCameraNamespaceId = 1155;
+        internal const int Galrarel5VideoServerNamespaceId = 1154;
+        internal const int Galrarel5VideoCameraNamespaceId = 1155;
 
         private const int PingTimeout = 5000;
         #endregion
